@@ -97,16 +97,16 @@ namespace KBpCenvaBD {
             }
         }
         public object AS_DataRequest(string ProviderName, object Data) {
-            Object[] _arr;
-            // Anything other than DBNull must already be an object array, or the cast throws
-            // InvalidCastException and the last handler reports it.
-            if (!(Data is DBNull)) {
-                _arr = (Object[])Data;
-            } else {
-                _arr = new Object[1];
-                _arr[0] = "";
-            }
+            Object[] _arr = null;
             try {
+                // Anything other than DBNull must already be an object array, or the cast throws
+                // InvalidCastException and the last handler reports it.
+                if (!(Data is DBNull)) {
+                    _arr = (Object[])Data;
+                } else {
+                    _arr = new Object[1];
+                    _arr[0] = "";
+                }
                 return com.AS_DataRequest(ProviderName, _arr);
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
