@@ -76,21 +76,20 @@ namespace KBpCenvaBD {
             object _lsRetorno;
             try {
                 _lsRetorno = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref _arr, ref OwnerData);
-                // Params is reset to an empty string after every successful call, so values the
-                // server returns in the array are not handed back.
-                Params = "";
+                // Params hands back the array as the server returns it.
+                Params = _arr;
                 return _lsRetorno;
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
             } catch (System.ServiceModel.CommunicationException communicationException) {
                 InicializaServer();
                 _lsRetorno = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref _arr, ref OwnerData);
-                Params = "";
+                Params = _arr;
                 return _lsRetorno;
             } catch (System.TimeoutException timeoutException) {
                 InicializaServer();
                 _lsRetorno = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref _arr, ref OwnerData);
-                Params = "";
+                Params = _arr;
                 return _lsRetorno;
             } catch (Exception ex) {
                 throw new COMException(ex.GetType().FullName + ex.Message);

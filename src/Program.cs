@@ -33,7 +33,10 @@ namespace KBpCenvaBD {
         public void Set_Appserver(string valueA, string valueB) {
             g_valueA = valueA;
             g_valueB = valueB;
-            // Replaces the channel outright; the previous one is neither closed nor aborted here.
+            // The previous channel is aborted, which drops its connection and server session.
+            if (com != null) {
+                ((System.ServiceModel.IClientChannel)com).Abort();
+            }
             com = new ServiceWrapper<ServiceReference.IKBpCenvaWCF>(valueA, valueB).Channel;
         }
         private void OnChannelFaulted(object sender, EventArgs e) {

@@ -33,6 +33,8 @@ namespace Cliente {
                 object registros = kbp.AS_GetRecords(proveedor, -1, out cuenta, 0, "", ref parametros, ref owner);
                 Console.WriteLine("AS_GetRecords: " + cuenta + " [" + Encoding.UTF8.GetString((byte[])registros).Replace("\n", ", ") + "]");
                 Console.WriteLine("AS_GetParams: " + kbp.AS_GetParams(proveedor, ref owner));
+                // Under Mono an object parameter carries a primitive only, not the array AS_GetRecords handed back.
+                parametros = "";
                 kbp.AS_Execute(proveedor, "fila ejecutada", ref parametros, ref owner);
                 Console.WriteLine("AS_Execute: hecho");
                 Console.WriteLine("AS_RowRequest: " + kbp.AS_RowRequest(proveedor, "fila", 0, ref owner));

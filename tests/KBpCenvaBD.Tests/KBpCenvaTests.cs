@@ -52,7 +52,7 @@ namespace KBpCenvaBD.Tests {
 
         private string Registros(object parametros, out int recs) {
             object registros = kbp.AS_GetRecords(Proveedor, -1, out recs, 0, null, ref parametros, ref owner);
-            Assert.Equal("", parametros);
+            Assert.IsType<object[]>(parametros);
             return Encoding.UTF8.GetString((byte[])registros);
         }
 
