@@ -20,7 +20,7 @@ namespace KBpCenvaBD {
         /// retry once on the new session.
         /// </summary>
         private void InicializaServer() {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_host, g_port);
 
             int retorno = ProgramLogin(g_data_in, out g_data_out, out g_Txterror);
             // A login result of 1 ends the retry with the server's error text; any other code lets
@@ -31,8 +31,8 @@ namespace KBpCenvaBD {
         }
 
         public void Set_Appserver(string valueA, string valueB) {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_host = valueA;
+            g_port = valueB;
             // The previous channel is aborted, which drops its connection and server session.
             if (com != null) {
                 ((System.ServiceModel.IClientChannel)com).Abort();
