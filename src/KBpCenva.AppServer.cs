@@ -67,7 +67,7 @@ namespace KBpCenvaBD {
             Object[] _arr;
             // Example: an object[] of 3 values goes through as is, while a single value 5 becomes
             // { 5 }.
-            if (((Params is Object[])) && !(Params is DBNull)) {
+            if (Params is Object[]) {
                 _arr = (Object[])Params;
             } else {
                 _arr = new Object[1];
@@ -182,9 +182,8 @@ namespace KBpCenvaBD {
                 // Saved before the call so a later reconnect can replay this login even if this
                 // attempt fails.
                 g_data_in = p_data_in;
-                Object[] __arr = (Object[])p_data_in;
                 Object[] _lsRetorno;
-                int resultado = com.ProgramLogin(__arr, out _lsRetorno, out p_txtError);
+                int resultado = com.ProgramLogin((Object[])p_data_in, out _lsRetorno, out p_txtError);
                 p_data_out = _lsRetorno;
                 return resultado;
             } catch (System.ServiceModel.FaultException ex) {
@@ -233,8 +232,7 @@ namespace KBpCenvaBD {
         }
         public DateTime BuscarFechaServidor() {
             try {
-                DateTime datavalue = com.BuscarFechaServidor();
-                return datavalue;
+                return com.BuscarFechaServidor();
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
             } catch (System.ServiceModel.CommunicationException communicationException) {
@@ -260,9 +258,8 @@ namespace KBpCenvaBD {
         }
         public void BuscarPathProgramaArreglo(object pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object pDataOUT) {
             try {
-                Object[] _arr = (Object[])pArrPrograma;
                 Object[] _lsRetorno;
-                com.BuscarPathProgramaArreglo(_arr, pStParams, pStTipUsua, pStCodUsua, out _lsRetorno);
+                com.BuscarPathProgramaArreglo((Object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out _lsRetorno);
                 pDataOUT = _lsRetorno;
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
@@ -276,9 +273,7 @@ namespace KBpCenvaBD {
         }
         public Int32 GenerarRMT(object pDataIN) {
             try {
-                Object[] myArr = (Object[])pDataIN;
-                Int32 intValue = com.GenerarRMT(myArr);
-                return intValue;
+                return com.GenerarRMT((Object[])pDataIN);
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
             } catch (System.ServiceModel.CommunicationException communicationException) {
@@ -291,8 +286,7 @@ namespace KBpCenvaBD {
         }
         public void AsignaEmpresa(object pDataIN) {
             try {
-                Object[] myArr = (Object[])pDataIN;
-                com.AsignaEmpresa(myArr);
+                com.AsignaEmpresa((Object[])pDataIN);
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
             } catch (System.ServiceModel.CommunicationException communicationException) {
@@ -304,35 +298,24 @@ namespace KBpCenvaBD {
             }
         }
         public Int32 EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError) {
-            Object[] _arr, _lsRetorno;
+            Object[] _lsRetorno;
             Int32 retorno;
-            Object[] __arr;
-            Int32 retorno1;
-            Object[] ___lsRetorno;
-            Int32 retorno2;
             try {
-                _arr = (Object[])pDataIN;
-                retorno = com.EjecutarSQL(_arr, out _lsRetorno, out pStError);
+                retorno = com.EjecutarSQL((Object[])pDataIN, out _lsRetorno, out pStError);
                 pDataOUT = _lsRetorno;
                 return retorno;
             } catch (System.ServiceModel.FaultException ex) {
                 throw new COMException(ex.Message);
             } catch (System.ServiceModel.CommunicationException communicationException) {
-                // The cast is repeated because the first try's local may not have been assigned
-                // before the failure.
                 InicializaServer();
-                __arr = (Object[])pDataIN;
-                retorno1 = com.EjecutarSQL(__arr, out ___lsRetorno, out pStError);
-                pDataOUT = ___lsRetorno;
-                return retorno1;
+                retorno = com.EjecutarSQL((Object[])pDataIN, out _lsRetorno, out pStError);
+                pDataOUT = _lsRetorno;
+                return retorno;
             } catch (System.TimeoutException timeoutException) {
                 InicializaServer();
-                ___lsRetorno = (Object[])pDataIN;
-                // The input array variable is reused as the out variable, so after the call it
-                // holds the server's result.
-                retorno2 = com.EjecutarSQL(___lsRetorno, out ___lsRetorno, out pStError);
-                pDataOUT = ___lsRetorno;
-                return retorno2;
+                retorno = com.EjecutarSQL((Object[])pDataIN, out _lsRetorno, out pStError);
+                pDataOUT = _lsRetorno;
+                return retorno;
             } catch (Exception ex) {
                 throw new COMException(ex.GetType().FullName + "  " + ex.Message);
             }
